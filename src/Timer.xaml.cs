@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using Coding4Fun.Phone.Controls.Toolkit;
 using Coding4Fun.Phone.Controls;
 using Microsoft.Phone.Controls;
