@@ -17,18 +17,17 @@ namespace Microsoft.Phone.Controls
         public event EventHandler<NavigationFailedEventArgs> NavigationFailed;
 
         // Creates the page whose embedded XAML sits at the address, by its x:Class.
-        public bool Navigate(Uri source)
+        public void Navigate(Uri source)
         {
             Assembly app = Application.Current.GetType().Assembly;
             Stream page = app.GetManifestResourceStream(source.OriginalString.TrimStart('/'));
             if (page == null)
             {
                 NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
-                return false;
+                return;
             }
             Content = Activator.CreateInstance(app.GetType(XamlReader.ClassOf(page)));
             Navigated?.Invoke(this, new NavigationEventArgs());
-            return true;
         }
     }
 
@@ -60,21 +59,10 @@ namespace Microsoft.Phone.Shell
         public void RaiseClosing() => Closing?.Invoke(this, new ClosingEventArgs());
     }
 
-    public class LaunchingEventArgs : EventArgs
-    {
-    }
-
-    public class ClosingEventArgs : EventArgs
-    {
-    }
-
-    public class ActivatedEventArgs : EventArgs
-    {
-    }
-
-    public class DeactivatedEventArgs : EventArgs
-    {
-    }
+    public class LaunchingEventArgs : EventArgs { }
+    public class ClosingEventArgs : EventArgs { }
+    public class ActivatedEventArgs : EventArgs { }
+    public class DeactivatedEventArgs : EventArgs { }
 
     public class ApplicationBar
     {

@@ -60,9 +60,7 @@ namespace System.Windows
         public bool Handled { get; set; }
     }
 
-    public class RoutedEventArgs : EventArgs
-    {
-    }
+    public class RoutedEventArgs : EventArgs { }
 
     public enum Visibility { Visible, Collapsed }
 
@@ -97,13 +95,8 @@ namespace System.Windows.Controls
         public object Content { get; set; }
     }
 
-    public class UserControl : ContentControl
-    {
-    }
-
-    public class ScrollViewer : ContentControl
-    {
-    }
+    public class UserControl : ContentControl { }
+    public class ScrollViewer : ContentControl { }
 
     public class Button : ContentControl
     {
@@ -117,13 +110,8 @@ namespace System.Windows.Controls
         public List<UIElement> Children { get; } = new List<UIElement>();
     }
 
-    public class Grid : Panel
-    {
-    }
-
-    public class StackPanel : Panel
-    {
-    }
+    public class Grid : Panel { }
+    public class StackPanel : Panel { }
 
     public class TextBlock : FrameworkElement
     {
@@ -154,9 +142,7 @@ namespace System.Windows.Media
         public static Color Green => new Color(255, 0, 128, 0);
     }
 
-    public class Brush
-    {
-    }
+    public class Brush { }
 
     public class SolidColorBrush : Brush
     {
@@ -171,24 +157,14 @@ namespace System.Windows.Media
 
 namespace System.Windows.Input
 {
-    public class GestureEventArgs : EventArgs
-    {
-    }
-
-    public class ManipulationCompletedEventArgs : EventArgs
-    {
-    }
+    public class GestureEventArgs : EventArgs { }
+    public class ManipulationCompletedEventArgs : EventArgs { }
 }
 
 namespace System.Windows.Navigation
 {
-    public class NavigationEventArgs : EventArgs
-    {
-    }
-
-    public class NavigationFailedEventArgs : EventArgs
-    {
-    }
+    public class NavigationEventArgs : EventArgs { }
+    public class NavigationFailedEventArgs : EventArgs { }
 }
 
 namespace System.Windows.Resources
