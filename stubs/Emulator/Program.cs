@@ -60,12 +60,15 @@ namespace Emulator
             ApplicationBarIconButton button = page.ApplicationBar.Buttons.FirstOrDefault(b => words.Length > 1 && b.Text == words[1]);
             if (words.Length == 2 && words[0] == "wait" && double.TryParse(words[1], out double seconds))
                 DispatcherTimer.Elapse(TimeSpan.FromSeconds(seconds));
-            else if (words.Length == length + 2 && words[0] == "tap" && button != null)
-                button.RaiseClick();
-            else if (words.Length == length + 2 && words[0] == "tap" && element is Button b)
-                b.RaiseClick();
-            else if (words.Length == length + 2 && words[0] == "tap" && element != null)
-                element.RaiseTap();
+            else if (words.Length == length + 2 && words[0] == "tap" && (button != null || element != null))
+            {
+                if (button != null)
+                    button.RaiseClick();
+                else if (element is Button b)
+                    b.RaiseClick();
+                else
+                    element.RaiseTap();
+            }
             else if (words.Length == length + 3 && words[0] == "pick" && element is TimeSpanPicker picker && TimeSpan.TryParse(words[^1], out TimeSpan time))
             {
                 picker.RaiseManipulationCompleted();
