@@ -119,6 +119,7 @@ namespace KitchenTimer
             {
                 // create a sound effect instance from the stream.
                 Microsoft.Xna.Framework.Audio.SoundEffect sound = Microsoft.Xna.Framework.Audio.SoundEffect.FromStream(stream);
+                stream.Dispose();
                 // ensure that the XNA framework is initialized.
                 FrameworkDispatcher.Update();
                 // play the sound.
