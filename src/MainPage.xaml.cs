@@ -17,7 +17,7 @@ namespace KitchenTimer
             InitializeComponent();
             // Keeps the screen awake while the page is open; a failure to change the mode is
             // swallowed.
-            TryDisenableApplicationIdleDetection();
+            TryDisableApplicationIdleDetection();
 
             TimerContainer.Children.Add(new Timer());
             
@@ -35,7 +35,7 @@ namespace KitchenTimer
             }
         }
 
-        public void TryDisenableApplicationIdleDetection()
+        public void TryDisableApplicationIdleDetection()
         {
             try
             {
