@@ -40,7 +40,7 @@ namespace KitchenTimer
         {
             // Counts down while time remains; the tick after the value reaches zero raises the
             // alarm.
-            if(Timer1.Value > new TimeSpan(0,0,0))
+            if(Timer1.Value > TimeSpan.Zero)
             {
                 Timer1.Value = Timer1.Value.Value.Subtract(new TimeSpan(0, 0, 1));
 
