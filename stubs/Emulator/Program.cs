@@ -55,12 +55,12 @@ namespace Emulator
         static string Command(string[] words)
         {
             int n = words.Length > 2 && int.TryParse(words[2], out int given) ? given : 0;
-            int length = n > 0 ? 1 : 0;
-            UIElement element = words.Length > 1 ? Elements(page).OfType<FrameworkElement>().Where(e => e.Name == words[1]).ElementAtOrDefault(n - length) : null;
+            int indexWords = n > 0 ? 1 : 0;
+            UIElement element = words.Length > 1 ? Elements(page).OfType<FrameworkElement>().Where(e => e.Name == words[1]).ElementAtOrDefault(n - indexWords) : null;
             ApplicationBarIconButton button = page.ApplicationBar.Buttons.FirstOrDefault(b => words.Length > 1 && b.Text == words[1]);
             if (words.Length == 2 && words[0] == "wait" && double.TryParse(words[1], out double seconds))
                 DispatcherTimer.Elapse(TimeSpan.FromSeconds(seconds));
-            else if (words.Length == length + 2 && words[0] == "tap" && (button != null || element != null))
+            else if (words.Length == indexWords + 2 && words[0] == "tap" && (button != null || element != null))
             {
                 if (button != null)
                     button.RaiseClick();
@@ -69,7 +69,7 @@ namespace Emulator
                 else
                     element.RaiseTap();
             }
-            else if (words.Length == length + 3 && words[0] == "pick" && element is TimeSpanPicker picker && TimeSpan.TryParse(words[^1], out TimeSpan time))
+            else if (words.Length == indexWords + 3 && words[0] == "pick" && element is TimeSpanPicker picker && TimeSpan.TryParse(words[^1], out TimeSpan time))
             {
                 picker.RaiseManipulationCompleted();
                 picker.Value = time;
